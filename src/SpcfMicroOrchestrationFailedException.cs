@@ -14,11 +14,11 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
 
         private String mSpcfStatusMessage = "";
 
-        private SpcfMicroOrchestrationStatusCodeEnum mSpcfStatusCode = null;
+        private SpcfMicroOrchestrationStatusCodeEnum mSpcfStatusCode;
 
         private int mSpcfStatusAtomNumber = 0;
 
-        private SpcfMicroOrchestrationPhaseEnum mSpcfStatusPhase = null;
+        private SpcfMicroOrchestrationPhaseEnum mSpcfStatusPhase;
 
         private String mSpcfStatusAtomName = "";
 

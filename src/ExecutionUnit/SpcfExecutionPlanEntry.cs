@@ -11,12 +11,10 @@ using Intuit.Spc.Foundations.Primary.Logging;
 
 using Intuit.Spc.Foundations.Subsystem.DataAccess;
 using Intuit.Spc.Foundations.Subsystem.DataAccess.Entity;
-using Intuit.Spc.Foundations.Subsystem.DataAccessUtil;
 using Intuit.Spc.Foundations.Subsystem.Orchestration;
 using Intuit.Spc.Foundations.Subsystem.Orchestration.DataContainer;
 using Intuit.Spc.Foundations.Subsystem.Orchestration.MetaData;
 using Intuit.Spc.Foundations.Subsystem.Orchestration.Services;
-using Intuit.Spc.Foundations.Subsystem.OrchestrationUtil;
 using Intuit.Spc.Foundations.Subsystem.Repository;
 
 namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit

@@ -3,7 +3,6 @@ using Intuit.Spc.Foundations.Subsystem.Orchestration.MetaData;
 using Intuit.Spc.Foundations.Subsystem.Orchestration.Services;
 using Intuit.Spc.Foundations.Subsystem.Orchestration.DataContainer;
 using Intuit.Spc.Foundations.Subsystem.Repository;
-using Intuit.Spc.Foundations.Subsystem.DataAccessUtil;
 using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.Primary.Logging;
 using Intuit.Spc.Foundations.Primary.Config;

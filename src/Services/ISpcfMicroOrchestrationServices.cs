@@ -6,7 +6,6 @@ using Intuit.Spc.Foundations.Subsystem.DataAccess.EntityServices;
 namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 {
     using ISpcfEntityService = Intuit.Spc.Foundations.Subsystem.DataAccess.EntityServices.ISpcfEntityService;
-    using SpcfList = Intuit.Spc.Foundations.Portability.Collections.SpcfList;
     using SpcfUrl = Intuit.Spc.Foundations.Portability.Net.SpcfUrl;
     using SpcfValidationErrorDetail = Intuit.Spc.Foundations.Portability.SpcfValidationErrorDetail;
     using SpcfValidationErrorDetailField = Intuit.Spc.Foundations.Portability.SpcfValidationErrorDetailField;

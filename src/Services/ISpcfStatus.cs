@@ -1,7 +1,6 @@
 using System;
 using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Portability.Collections;
-using Intuit.Spc.Foundations.Portability.Localization;
 using Intuit.Spc.Foundations.Portability.Text;
 using Intuit.Spc.Foundations.Subsystem.Orchestration.Services;
 

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 
 using Intuit.Spc.Foundations.Portability;
-using Intuit.Spc.Foundations.Subsystem.OrchestrationUtil;
 
 namespace Intuit.Spc.Foundations.SubsystemSpecific.Orchestration
 {
