@@ -151,19 +151,11 @@ namespace Intuit.Spc.Foundations.Portability
 
 namespace Intuit.Spc.Foundations.Portability.Net
 {
+    /// <summary>
+    /// A help URL of a validation error detail.
+    /// </summary>
     public class SpcfUrl
     {
-        private readonly Uri mUri;
-
-        public SpcfUrl(string url)
-        {
-            mUri = new Uri(url);
-        }
-
-        public override string ToString()
-        {
-            return mUri.ToString();
-        }
     }
 }
 

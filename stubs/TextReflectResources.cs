@@ -64,17 +64,6 @@ namespace Intuit.Spc.Foundations.Portability.Reflect
     /// </summary>
     public class SpcfAnnotation
     {
-        private readonly Attribute mAttribute;
-
-        public SpcfAnnotation(Attribute attribute)
-        {
-            mAttribute = attribute;
-        }
-
-        public virtual Attribute Attribute
-        {
-            get { return mAttribute; }
-        }
     }
 
     /// <summary>
@@ -115,7 +104,7 @@ namespace Intuit.Spc.Foundations.Portability.Reflect
         public virtual SpcfAnnotation GetAnnotation(Type attributeType)
         {
             Attribute attribute = Attribute.GetCustomAttribute(mType, attributeType);
-            return attribute == null ? null : new SpcfAnnotation(attribute);
+            return attribute == null ? null : new SpcfAnnotation();
         }
 
         public static string GetTypeAssemblyQualifiedName(Type type)

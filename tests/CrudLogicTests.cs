@@ -34,7 +34,7 @@ namespace OrchestrationTests
             Assert.Equal(entities, SpcfRepository.CrudDelegate.Update(entities));
             SpcfRepository.CrudDelegate.Delete(entities);
 
-            Assert.False(entities.Any(TestHost.EntityService.Holds));
+            Assert.DoesNotContain(entities, TestHost.EntityService.Holds);
             Assert.Equal(new[] { "service.create", "service.create", "service.update", "service.update",
                                  "service.delete", "service.delete" }, Trail.Events);
         }

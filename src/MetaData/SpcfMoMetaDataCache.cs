@@ -14,7 +14,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.MetaData
     /// </summary>
     public class SpcfMoMetaDataCache : ISpcfMOMetaDataCache
     {
-        public const string REGISTRATION_FILE_NAME = "MicroOrchestrations.xml";
+        private const string REGISTRATION_FILE_NAME = "MicroOrchestrations.xml";
 
         private static readonly object sMutex = new object();
         // registrations by key, each a list of delegates in file order
