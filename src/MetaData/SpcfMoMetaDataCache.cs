@@ -105,12 +105,23 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.MetaData
 
         public virtual bool HasPropertyOrchestration(string propertyName, string entityType, string actionType)
         {
-            return Lookup(PropertyKey(propertyName, entityType, actionType)).Size > 0;
+            return Registered(PropertyKey(propertyName, entityType, actionType)) != null;
         }
 
         public virtual bool HasCrudOrchestration(string entityType, string actionType)
         {
-            return Lookup(CrudKey(entityType, actionType)).Size > 0;
+            return Registered(CrudKey(entityType, actionType)) != null;
+        }
+
+        /// <summary>
+        /// The registrations held under the key, or null where there are none.
+        /// </summary>
+        private SpcfArrayList<SpcfMoDelegate> Registered(string key)
+        {
+            lock (sMutex)
+            {
+                return sRegistrations.GetItem(key);
+            }
         }
 
         /// <summary>
@@ -118,11 +129,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.MetaData
         /// </summary>
         private SpcfArrayList<SpcfMoDelegate> Lookup(string key)
         {
-            SpcfArrayList<SpcfMoDelegate> registered;
-            lock (sMutex)
-            {
-                registered = sRegistrations.GetItem(key);
-            }
+            SpcfArrayList<SpcfMoDelegate> registered = Registered(key);
             SpcfArrayList<SpcfMoDelegate> result = SpcfFactory.Instance.CreateArrayList<SpcfMoDelegate>();
             if (registered != null)
             {

@@ -49,7 +49,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 		/// </summary>
 		public virtual void Execute()
 		{
-			SpcfMicroOrchestration mo = SpcfComponentFactory.Instance.GetComponent<SpcfMicroOrchestration>("MicroOrchestration");
+			SpcfMicroOrchestration mo = MicroOrchestration;
 			if (IsAsync()) {
 				mExecutionToken = mo.ExecuteAsync(this);
 			} else {
@@ -69,12 +69,12 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 
 		public virtual ISpcfStatus Status(SpcfMicroOrchestrationToken token)
 		{
-			return SpcfComponentFactory.Instance.GetComponent<SpcfMicroOrchestration>("MicroOrchestration").Status(token);
+			return MicroOrchestration.Status(token);
 		}
 
 		public virtual void Cancel(SpcfMicroOrchestrationToken token)
 		{
-			SpcfComponentFactory.Instance.GetComponent<SpcfMicroOrchestration>("MicroOrchestration").Cancel(token);
+			MicroOrchestration.Cancel(token);
 		}
 
 		/// <summary>
@@ -88,6 +88,14 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 		public virtual object GetDataItemMapEntry(string name)
 		{
 			return mDataItemMap.GetItem(name);
+		}
+
+		/// <summary>
+		/// The engine the application registered as "MicroOrchestration".
+		/// </summary>
+		private static SpcfMicroOrchestration MicroOrchestration
+		{
+			get { return SpcfComponentFactory.Instance.GetComponent<SpcfMicroOrchestration>("MicroOrchestration"); }
 		}
 
 		#endregion Behavior
