@@ -119,13 +119,13 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
         }
 
         /// <summary>
-        /// Always reports MicroOrchestrationExecutionFailure, whichever constructor was used.
+        /// Always reports MicroOrchestrationValidationFailure, whichever constructor was used.
         /// </summary>
         public override SpcfMicroOrchestrationErrorEnum SpcfMicroOrchestrationError
         {
             get
             {
-                return SpcfMicroOrchestrationErrorEnum.MicroOrchestrationExecutionFailure;
+                return SpcfMicroOrchestrationErrorEnum.MicroOrchestrationValidationFailure;
             }
 
         }

@@ -25,8 +25,12 @@ namespace OrchestrationTests
             SpcfMicroOrchestrationToken token = command.ExecutionToken;
             Assert.True(gate.Entered.Wait(10000));
             ISpcfStatus running = command.Status(token);
+            Assert.True(running.RunTime >= 0);
             gate.Released.Set();
             probe.Wait();
+            ISpcfStatus ended = command.Status(token);
+            Assert.True(ended.EndTime >= ended.StartTime);
+            Assert.Equal(ended.EndTime - ended.StartTime, ended.RunTime);
 
             Assert.Equal(SpcfMicroOrchestrationStatusCodeEnum.Running, running.StatusCode);
             Assert.Equal(SpcfMicroOrchestrationPhaseEnum.Execution, running.CurrentPhase);

@@ -43,7 +43,7 @@ namespace OrchestrationTests
                 () => TestHost.Command("Helpers", "Use", "localize").Execute());
 
             SpcfValidationErrorDetail[] details = e.ErrorDetailList.ToArray();
-            Assert.Equal(2, details.Length);
+            Assert.Equal(3, details.Length);
             Assert.Equal("Order", details[0].Category);
             Assert.Equal("The order has no lines", details[0].ProblemMessage);
             Assert.Equal("not.in.bundle", details[0].SolutionMessage);
@@ -51,6 +51,7 @@ namespace OrchestrationTests
             Assert.Equal("field.id", details[0].ValidationErrorDetailFieldList.Single().ContextId);
             Assert.Equal("The order's total is negative", details[1].ProblemMessage);
             Assert.Equal("Order total", details[1].ValidationErrorDetailFieldList.Single().ContextName);
+            Assert.Equal("The order has no lines", details[2].ProblemMessage);
         }
     }
 }

@@ -177,6 +177,8 @@ namespace OrchestrationTests
             services.AddValidationErrorDetail(detail, BaseName, AssemblyName);
             services.AddValidationErrorDetail("order.category", null, null, null, "order.total.problem", null, null, null,
                                               Fields("field.total"), BaseName, AssemblyName);
+            services.AddValidationErrorDetail("order.category", null, null, null, "order.problem", null, null, null,
+                                              null, BaseName, AssemblyName);
             return SpcfMicroOrchestrationAtomReturnEnum.ValidationError;
         }
 

@@ -109,6 +109,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
 
             //Mark the time right before the actual running of these orchestrations
             mDataContainer.ISpcfStatus.AddEntry("TimeStarted", SpcfCalendar.Now.TimeInMilliseconds);
+            mDataContainer.ISpcfStatus.AddEntry("TimeEnded", (long)0);
 
             //Create the execution plan
             SpcfExecutionPlanMgr executionPlanMgr = new SpcfExecutionPlanMgr();

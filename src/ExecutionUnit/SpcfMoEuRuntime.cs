@@ -8,6 +8,7 @@ using Intuit.Spc.Foundations.Primary.Logging;
 using Intuit.Spc.Foundations.Primary.Config;
 using Intuit.Spc.Foundations.Primary.ExceptionHandling;
 using Intuit.Spc.Foundations.Component.Transaction;
+using Intuit.Spc.Foundations.Portability.Util;
 using Intuit.Spc.Foundations.Portability;
 
 namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
@@ -229,6 +230,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
 
             //Mark that we are done and should be in the completed state
             mDataContainer.ISpcfStatus.AddEntry("StatusCode",SpcfMicroOrchestrationStatusCodeEnum.Completed);
+            mDataContainer.ISpcfStatus.AddEntry("TimeEnded", SpcfCalendar.Now.TimeInMilliseconds);
         }
 
         /// <summary>

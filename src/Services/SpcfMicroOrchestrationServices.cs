@@ -185,8 +185,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 					}
 
 					// Fill in the Atom Level message strings with resources
-					SpcfList<SpcfValidationErrorDetailField> fieldList = errorDetail.ValidationErrorDetailFieldList;
-					// A null field list throws here, and the catch below does not cover it.
+					SpcfList<SpcfValidationErrorDetailField> fieldList = errorDetail.ValidationErrorDetailFieldList ?? new SpcfList<SpcfValidationErrorDetailField>();
 					foreach (SpcfValidationErrorDetailField field in fieldList) {
 					
 						localized = resources.GetString(field.ContextAttribute); 
