@@ -28,11 +28,23 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
         public SpcfMicroOrchestrationFailedException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            mSpcfStatusMessage = info.GetString("SpcfStatusMessage");
+            mSpcfStatusCode = (SpcfMicroOrchestrationStatusCodeEnum)info.GetValue("SpcfStatusCode", typeof(SpcfMicroOrchestrationStatusCodeEnum));
+            mSpcfStatusAtomNumber = info.GetInt32("SpcfStatusAtomNumber");
+            mSpcfStatusPhase = (SpcfMicroOrchestrationPhaseEnum)info.GetValue("SpcfStatusPhase", typeof(SpcfMicroOrchestrationPhaseEnum));
+            mSpcfStatusAtomName = info.GetString("SpcfStatusAtomName");
+            mSpcfStatusMicroOrchestrationName = info.GetString("SpcfStatusMicroOrchestrationName");
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
+            info.AddValue("SpcfStatusMessage", mSpcfStatusMessage);
+            info.AddValue("SpcfStatusCode", mSpcfStatusCode);
+            info.AddValue("SpcfStatusAtomNumber", mSpcfStatusAtomNumber);
+            info.AddValue("SpcfStatusPhase", mSpcfStatusPhase);
+            info.AddValue("SpcfStatusAtomName", mSpcfStatusAtomName);
+            info.AddValue("SpcfStatusMicroOrchestrationName", mSpcfStatusMicroOrchestrationName);
         }
 
         public SpcfMicroOrchestrationFailedException(String message)
@@ -55,6 +67,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 String microOrchestrationName)
             : base(message, e)
         {
+            mSpcfStatusMessage = message;
             mSpcfStatusCode = statusCode;
             mSpcfStatusAtomNumber = atomNumber;
             mSpcfStatusPhase = phase;
@@ -71,6 +84,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 String microOrchestrationName)
             : base(message)
         {
+            mSpcfStatusMessage = message;
             mSpcfStatusCode = statusCode;
             mSpcfStatusAtomNumber = atomNumber;
             mSpcfStatusPhase = phase;

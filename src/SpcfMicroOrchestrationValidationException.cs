@@ -11,29 +11,39 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
     public class SpcfMicroOrchestrationValidationException : SpcfMicroOrchestrationModuleException
     {
         /// <summary>
-        /// Restores only what the base class serialized; the status fields below are not read back,
-        /// so they keep their initial values after deserialization.
+        /// Restores what the base class serialized and the status fields below.
         /// </summary>
         public SpcfMicroOrchestrationValidationException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            mSpcfStatusMessage = info.GetString("SpcfStatusMessage");
+            mSpcfStatusCode = (SpcfMicroOrchestrationStatusCodeEnum)info.GetValue("SpcfStatusCode", typeof(SpcfMicroOrchestrationStatusCodeEnum));
+            mSpcfStatusAtomNumber = info.GetInt32("SpcfStatusAtomNumber");
+            mSpcfStatusPhase = (SpcfMicroOrchestrationPhaseEnum)info.GetValue("SpcfStatusPhase", typeof(SpcfMicroOrchestrationPhaseEnum));
+            mSpcfStatusAtomName = info.GetString("SpcfStatusAtomName");
+            mSpcfStatusMicroOrchestrationName = info.GetString("SpcfStatusMicroOrchestrationName");
 
         }
 
         /// <summary>
-        /// Adds nothing of its own, so the status fields are not written to the stream and are lost
-        /// in a serialization round trip.
+        /// Writes the status fields below next to what the base class serializes.
         /// </summary>
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             
             base.GetObjectData(info, context);
+            info.AddValue("SpcfStatusMessage", mSpcfStatusMessage);
+            info.AddValue("SpcfStatusCode", mSpcfStatusCode);
+            info.AddValue("SpcfStatusAtomNumber", mSpcfStatusAtomNumber);
+            info.AddValue("SpcfStatusPhase", mSpcfStatusPhase);
+            info.AddValue("SpcfStatusAtomName", mSpcfStatusAtomName);
+            info.AddValue("SpcfStatusMicroOrchestrationName", mSpcfStatusMicroOrchestrationName);
             
         }
         private const long serialVersionUID = -581410797818863819L;
 
         /// <summary>
-        /// Never assigned by any constructor, so SpcfStatusMessage is always the empty string.
+        /// The message given to a constructor with status information; empty otherwise.
         /// </summary>
         private string mSpcfStatusMessage = "";
 
@@ -82,6 +92,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
         {
             // Each status field is stored as given, with no null check; a null atomName or
             // microOrchestrationName replaces the empty-string default.
+            mSpcfStatusMessage = message;
             mSpcfStatusCode = statusCode;
             mSpcfStatusAtomNumber = atomNumber;
             mSpcfStatusPhase = phase;
@@ -101,6 +112,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
         public SpcfMicroOrchestrationValidationException(string message, SpcfMicroOrchestrationStatusCodeEnum statusCode, int atomNumber, string atomName, SpcfMicroOrchestrationPhaseEnum phase, string microOrchestrationName)
             : base(message)
         {
+            mSpcfStatusMessage = message;
             mSpcfStatusCode = statusCode;
             mSpcfStatusAtomNumber = atomNumber;
             mSpcfStatusPhase = phase;

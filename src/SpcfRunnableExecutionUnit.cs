@@ -59,6 +59,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
             string calMoName = mCommand.MicroOrchestrationName;
 
             ISpcfStatus status = mExecutionUnit.DataContainer.ISpcfStatus;
+            bool cleared = false;
 
             try
             {
@@ -84,6 +85,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 // Any MO exceptions caught here, will be set inside the status object...
                 //
                 mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
+                cleared = true;
 
                 System.String microOrchestrationExecutionErrorMessage = "SpcfMicroOrchestrationFailedException during execution of Micro-Orchestration " + calMoName;
                 mLogger.Error(microOrchestrationExecutionErrorMessage);
@@ -99,6 +101,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 // Any non-MO exceptions caught here, will be set inside the status object...
                 //
                 mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
+                cleared = true;
 
                 System.String microOrchestrationExecutionErrorMessage = "Exception during execution of Micro-Orchestration " + calMoName;
                 mLogger.Error(microOrchestrationExecutionErrorMessage);
@@ -108,9 +111,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 status.ContainedException = e;
             }
 
-            // This clear, and the crud and operation clears below, can follow a clear already made
-            // in a catch block, decrementing the nest count twice for one run.
-            if ((mCommand.IsSpecial()) && (mCommand.Operation == "property"))
+            // This clear, and the crud and operation clears below, are skipped when a catch block
+            // has already cleared the block for this run.
+            if ((!cleared) && (mCommand.IsSpecial()) && (mCommand.Operation == "property"))
             {
                 bool idleStore = mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
 
@@ -126,12 +129,12 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 }
             }
 
-            if ((mCommand.IsSpecial()) && (mCommand.Operation == "crud"))
+            if ((!cleared) && (mCommand.IsSpecial()) && (mCommand.Operation == "crud"))
             {
                 mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
             }
 
-            if (mCommand.Operation == "operation" )
+            if ((!cleared) && (mCommand.Operation == "operation"))
             {
                 mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
             }

@@ -33,10 +33,12 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
 
             SpcfMoTrackingBlock trackingBlock = null;
             System.String operation = command.Operation;
-            // A null or empty operation is treated as "operation".
-            if ((operation == null) || (operation.Equals("")))
+            // A null, empty or unknown operation is treated as "operation", on the command too, so
+            // the block is found by nested runs and cleared when the run ends.
+            if (!"property".Equals(operation) && !"crud".Equals(operation))
             {
                 operation = "operation";
+                command.Operation = operation;
             }
 
             if ("operation".Equals(operation))
@@ -52,7 +54,6 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 trackingBlock = FindPropertyCrudTrackingBlock(command);
             }
 
-            // Also reached for an unknown operation string, which always gets a fresh block.
             if (trackingBlock == null)
             {
                 trackingBlock = new SpcfMoTrackingBlock(command);

@@ -69,6 +69,26 @@ namespace OrchestrationTests
         }
 
         [Fact]
+        public void ARunWithoutAnOperationIsTrackedAsAnOperationAndReleasedWhenItEnds()
+        {
+            Gate gate = new Gate();
+            CompletionProbe probe = new CompletionProbe();
+            SpcfMicroOrchestrationCommand command = TestHost.Command("Scripted", "Execution", gate);
+            command.Operation = "";
+            command.ClientCompletionHandler = probe;
+            TestHost.Engine.ExecuteAsync(command);
+            Assert.True(gate.Entered.Wait(10000));
+
+            SpcfMicroOrchestrationCommand nested = TestHost.Command("Scripted");
+            nested.Operation = null;
+            SpcfMoTrackingBlock block = TestHost.Engine.mTrackingBlockMgr.SetupTrackingBlock(nested);
+            Assert.True(block.IsExecuting());
+            gate.Released.Set();
+            probe.Wait();
+            Assert.Equal(0, block.NestCount);
+        }
+
+        [Fact]
         public void ARunNeedsThePermissionItsAuthorizationTokenNames()
         {
             SpcfAuthorizationManager.Grant(new SpcfPermission("orders.price"));

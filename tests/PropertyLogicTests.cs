@@ -1,5 +1,6 @@
 using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Subsystem.DataAccess.Entity;
+using Intuit.Spc.Foundations.Subsystem.Orchestration.Services;
 using Xunit;
 using SpcfPropertyAccess = Intuit.Spc.Foundations.Subsystem.DataAccess.Entity.SpcfEntityEnumerations.SpcfPropertyAccess;
 using SpcfPropertyProcessing = Intuit.Spc.Foundations.Subsystem.DataAccess.Entity.SpcfEntityEnumerations.SpcfPropertyProcessing;
@@ -47,6 +48,37 @@ namespace OrchestrationTests
 
             Assert.Equal(new[] { "set Name=Ada", "inner SPCF_PROPERTY_CONTINUE" }, Trail.Events);
             Assert.Equal(SpcfPropertyProcessing.SPCF_PROPERTY_COMMIT, processing);
+        }
+
+        [Fact]
+        public void AFailedAsyncSetReleasesOnlyItsOwnNestingOfTheEntity()
+        {
+            Gate gate = new Gate();
+            CompletionProbe held = new CompletionProbe();
+            SetRankAsync(held, gate);
+            Assert.True(gate.Entered.Wait(10000));
+            CompletionProbe failed = new CompletionProbe();
+            SetRankAsync(failed, "Throw");
+            failed.Wait();
+
+            SpcfPropertyProcessing processing = PropertyLogic.Execute(mCustomer, SpcfPropertyAccess.SPCF_PROPERTY_SET,
+                                                                      new SpcfAbstractPropertyDefinition("Name"), "Ada");
+            gate.Released.Set();
+            held.Wait();
+            Assert.Equal(SpcfPropertyProcessing.SPCF_PROPERTY_CONTINUE, processing);
+        }
+
+        private void SetRankAsync(CompletionProbe probe, object execution)
+        {
+            SpcfPropertyLogicCommand command = new SpcfPropertyLogicCommand();
+            command.EntityTypeString = "Test.Customer";
+            command.PropertyName = "Rank";
+            command.Action = "set";
+            command.PropertyLogicCommandEntity = mCustomer;
+            command.PrepareDataForExecute("Execution", execution);
+            command.Async = true;
+            command.ClientCompletionHandler = probe;
+            command.Execute();
         }
 
         [Fact]

@@ -721,6 +721,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
             // made in RunOrchestrationPart1.
             mLogger.Debug("observeTransactionManagerPostCommit callback entered, about to call runOrchestrationPart2 (Post Executon phase)");
 
+            // The transaction has committed, so a failure from here on must not roll it back.
+            mInTransaction = false;
+
             // An exception thrown here propagates out through the transaction manager's commit.
             RunOrchestrationPart2();
 

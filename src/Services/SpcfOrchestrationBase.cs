@@ -9,7 +9,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 {
 	/// <summary>
 	/// Resolves locals and facade implementations by naming convention and caches one instance per
-	/// interface simple name.
+	/// interface.
 	/// </summary>
 	public abstract class SpcfOrchestrationBase : ISpcfOrchestration
 	{
@@ -65,9 +65,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			SpcfClass interfaceClazz = SpcfClass.CreateInstance(localsInterface);
 			string interfaceSimpleName = interfaceClazz.SimpleName;
 
-			// Cache key is the simple name only, so two interfaces with the same simple name in
-			// different namespaces share one entry.
-			T locals =  (T)GetImplClassInstanceFromCache(interfaceSimpleName);
+			// Cache key is the interface's full name, so interfaces with the same simple name in
+			// different namespaces keep their own entries.
+			T locals =  (T)GetImplClassInstanceFromCache(localsInterface.FullName);
 			if (locals != null) {
 				return locals;
 			}
@@ -112,7 +112,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 
 			locals = (T)(object)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
 
-			CacheImplClassInstance(interfaceSimpleName, (object)locals);
+			CacheImplClassInstance(localsInterface.FullName, (object)locals);
 
 			return locals;
 		}
@@ -133,7 +133,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			SpcfClass facadeClazz = SpcfClass.CreateInstance(facadeInterface);
 			string facadeSimpleName = facadeClazz.SimpleName;
 
-			T facadeImpl =  (T)GetImplClassInstanceFromCache(facadeSimpleName);
+			T facadeImpl =  (T)GetImplClassInstanceFromCache(facadeInterface.FullName);
 			if (facadeImpl != null) {
 				return facadeImpl;
 			}
@@ -216,7 +216,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			
 			facadeImpl = (T)(object)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
 
-			CacheImplClassInstance(facadeSimpleName, (object)facadeImpl);
+			CacheImplClassInstance(facadeInterface.FullName, (object)facadeImpl);
 			
 			return facadeImpl;
 		}
