@@ -230,7 +230,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 iter = set.Iterator;
                 SpcfMoDelegate[] partial = null;
                 int startBaseIndex = 0;
-                int isBaseEntity = 1;
+                int closurePosition = 1;
                 while (iter.HasNext())
                 {
                     String s = iter.Next();
@@ -238,7 +238,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                     //get the delegate list for each orchestration 
                     partial = mExecutionUnitFactory.CreateDelegateList(cmd);
                     //if this is the first type of entity, we need to find out if base type is an entity or custom entity
-                    if (isBaseEntity == 1)
+                    if (closurePosition == 1)
                     {
                         if (SpcfEntityNamesAndTypes.GetTypeFromTypeString(s, false) == typeof(SpcfEntity))
                         {
@@ -251,7 +251,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                             startBaseIndex = 1;
                         }
                     }
-                    if (isBaseEntity == startBaseIndex)
+                    if (closurePosition == startBaseIndex)
                     {
                         //re-ordering to make sure orchestration on Entity base type is executed first
                         partial = OrderDelegateListForBase(partial);
@@ -280,7 +280,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
 
                         delegateArray = newDelegateArray;
                     }
-                    isBaseEntity++;
+                    closurePosition++;
                 }
 
             }
@@ -332,8 +332,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 throw new SpcfMicroOrchestrationFailedException(msg, e);
             }
                 
-            String command_Operation = command.Operation;
-            if (command.IsSpecial() && command_Operation != null && "property".Equals(command_Operation))
+            String commandOperation = command.Operation;
+            if (command.IsSpecial() && commandOperation != null && "property".Equals(commandOperation))
             {
                 // depending on the top orchestration status, we would know that we need to commit or continue
                 bool cont = mTrackingBlockMgr.ClearTrackingBlock(trackingBlock);
@@ -349,12 +349,12 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 }
             }
 
-            if (command.IsSpecial() && command_Operation != null && "crud".Equals(command_Operation))
+            if (command.IsSpecial() && commandOperation != null && "crud".Equals(commandOperation))
             {
                 mTrackingBlockMgr.ClearTrackingBlock(trackingBlock);
             }
 
-            if (command_Operation != null && "operation".Equals(command_Operation))
+            if (commandOperation != null && "operation".Equals(commandOperation))
             {
                 mTrackingBlockMgr.ClearTrackingBlock(trackingBlock);
             }

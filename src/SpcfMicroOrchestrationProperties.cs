@@ -14,7 +14,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
         private const string skipIfMicroOrchestrationNotExist =
               "orchestration.skipmo.notexist";
 
-        private static SpcfMicroOrchestrationProperties mInstance = null;
+        private static SpcfMicroOrchestrationProperties sInstance = null;
 
         private ISpcfConfiguration mConfiguration;
 
@@ -64,11 +64,11 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
             {
                 lock (sMutex)
                 {
-                    if (mInstance == null)
+                    if (sInstance == null)
                     {
-                        mInstance = new SpcfMicroOrchestrationProperties();
+                        sInstance = new SpcfMicroOrchestrationProperties();
                     }
-                    return mInstance;
+                    return sInstance;
                 }
             }
         }

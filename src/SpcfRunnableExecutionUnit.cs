@@ -115,11 +115,11 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
             // has already cleared the block for this run.
             if ((!cleared) && (mCommand.IsSpecial()) && (mCommand.Operation == "property"))
             {
-                bool idleStore = mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
+                bool stillNested = mMicroOrchestration.mTrackingBlockMgr.ClearTrackingBlock(mTrackingBlock);
 
                 // true means the block is still nested, so the outer run continues; false means
                 // this was the outermost run, which commits.
-                if (idleStore == true )
+                if (stillNested == true )
                 {
                     mCommand.PropertyProcessing = "continue";
                 }

@@ -17,8 +17,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.DataContainer
 
 		public SpcfDataContainer()
 		{
-			SpcfFactory mFactory = SpcfFactory.Instance;
-			mDataItemMap = mFactory.CreateHashMap<string, object>();
+			SpcfFactory factory = SpcfFactory.Instance;
+			mDataItemMap = factory.CreateHashMap<string, object>();
 
 			//for generic support of state
 			mExecutionUnitStatus = new SpcfMoEuStatus();

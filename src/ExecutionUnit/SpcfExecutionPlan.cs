@@ -72,7 +72,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
 			return epe;
 		}
 
-		public virtual bool IsMTransactionable()
+		public virtual bool IsTransactionable()
 		{
 			return mTransactionable;
 		}
@@ -129,9 +129,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
 		}
 
 		/// <summary>
-		/// Write-only; the value is read back through IsMTransactionable.
+		/// Write-only; the value is read back through IsTransactionable.
 		/// </summary>
-		public virtual bool MTransactionable
+		public virtual bool Transactionable
 		{
             
 			set

@@ -135,13 +135,13 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
         /// </summary>
         internal virtual bool GetTransactionable(SpcfExecutionPlan mergedExecutionPlan)
         {
-            mergedExecutionPlan.MTransactionable = false;
+            mergedExecutionPlan.Transactionable = false;
             for (int x = 0; x < mIndividualExecutionPlans.Size; x++)
             {
                 SpcfExecutionPlan ep = (SpcfExecutionPlan)mIndividualExecutionPlans.GetItem(x);
-                if (ep.IsMTransactionable() == true)
+                if (ep.IsTransactionable() == true)
                 {
-                    mergedExecutionPlan.MTransactionable = true;
+                    mergedExecutionPlan.Transactionable = true;
                     break;
                 }
             }
@@ -229,23 +229,23 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
                     success = m.Find();
                     if (success)
                     {
-                        string group1 = null;
+                        string matched = null;
                         try
                         {
-                            group1 = m.Group(0);
-                            if (group1.Equals("PreValidation"))
+                            matched = m.Group(0);
+                            if (matched.Equals("PreValidation"))
                             {
                                 epe.Phase = SpcfMicroOrchestrationPhaseEnum.PreValidation;
                             }
-                            else if (group1.Equals("Validation"))
+                            else if (matched.Equals("Validation"))
                             {
                                 epe.Phase = SpcfMicroOrchestrationPhaseEnum.Validation;
                             }
-                            else if (group1.Equals("Execution"))
+                            else if (matched.Equals("Execution"))
                             {
                                 epe.Phase = SpcfMicroOrchestrationPhaseEnum.Execution;
                             }
-                            else if (group1.Equals("PostExecution"))
+                            else if (matched.Equals("PostExecution"))
                             {
                                 epe.Phase = SpcfMicroOrchestrationPhaseEnum.PostExecution;
                             }
@@ -260,11 +260,11 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
                     success = m.Find();
                     if (success)
                     {
-                        string group1 = null;
+                        string matched = null;
                         try
                         {
-                            group1 = m.Group(0);
-                            epe.AtomName = group1;
+                            matched = m.Group(0);
+                            epe.AtomName = matched;
                         }
                         catch (SpcfIllegalStateException e)
                         {
@@ -279,19 +279,19 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
                     success= m.Find();
                     if (success) 
                     {
-                        string group1 = null;
+                        string matched = null;
                         try 
                         {
-                            group1 = m.Group(0);
-                            if (group1.Equals("None"))
+                            matched = m.Group(0);
+                            if (matched.Equals("None"))
                             {
                                 epe.Transaction = SpcfMicroOrchestrationTransactionStateEnum.None;
                             }
-                            else if (group1.Equals("True"))
+                            else if (matched.Equals("True"))
                             {
                                 epe.Transaction = SpcfMicroOrchestrationTransactionStateEnum.Transaction;
                             }
-                            else if (group1.Equals("False"))                                                
+                            else if (matched.Equals("False"))                                                
                             {
                                 epe.Transaction = SpcfMicroOrchestrationTransactionStateEnum.None;
                             }
@@ -308,11 +308,11 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
                     success= m.Find();
                     if (success) 
                     {
-                        string group1 = null;
+                        string matched = null;
                         try 
                         {
-                            group1 = m.Group(0);
-                            if (group1.Equals("True")) 
+                            matched = m.Group(0);
+                            if (matched.Equals("True")) 
                             {
                             }
                         } 
@@ -364,8 +364,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
 
                 if (ep != null)
                 {
-                    bool valid_ep= ValidateExistingExecutionPlan(ep);
-                    if (!valid_ep)
+                    bool valid= ValidateExistingExecutionPlan(ep);
+                    if (!valid)
                     {
                         ep = CalculateExecutionPlan();
                     }
@@ -390,7 +390,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
             {
 				SpcfExecutionPlan ep = null;
 
-                SpcfArrayList<SpcfExecutionPlan> indEpe = SpcfFactory.Instance.CreateArrayList<SpcfExecutionPlan>();
+                SpcfArrayList<SpcfExecutionPlan> individualPlans = SpcfFactory.Instance.CreateArrayList<SpcfExecutionPlan>();
                 if (mOrchList == null)
                 {
                     return null;
@@ -401,13 +401,13 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
                     ep = GetExecutionPlanFromOrchestration(mOrchList[x]);
                     // The transactionable flag comes from the delegate and not from the per-entry
                     // Transaction values.
-                    ep.MTransactionable = mOrchList[x].IsTransactionable();
+                    ep.Transactionable = mOrchList[x].IsTransactionable();
                     if (ep != null)
                     {
-                        indEpe.Add(ep);
+                        individualPlans.Add(ep);
                     }
                 }
-                return indEpe;
+                return individualPlans;
             }
         }
 

@@ -129,7 +129,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
             mTxnMgr = SpcfComponentFactory.Instance.GetComponent<SpcfTransactionManager>("TransactionManager");
 
             //get the transactionable flag from the execution plan
-            mTransactionable = executionPlan.IsMTransactionable();
+            mTransactionable = executionPlan.IsTransactionable();
             // With the flag set, post-execution runs from the post-commit callback instead of at
             // the end of RunOrchestrationPart1.
             if (mTransactionable)

@@ -60,7 +60,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 				ISpcfIterator<SpcfAbstractEntityType> rootFirst = ((ISpcfUnmodifiableDataList<SpcfAbstractEntityType>)lineage).Iterator;
 
 				bool specializedLeaf = false;
-				bool hasNoSpecializations = false;
+				bool hasSpecializations = false;
 				string specializedAction = "create";
 
 				// Only a match at x == 2 suppresses basic create; matches at other depths only add
@@ -82,14 +82,12 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 							specializedLeaf = true;
 						}
 					}
-					// Despite its name, this flag is true when at least one specialization was
-					// found anywhere in the lineage.
-					hasNoSpecializations |= specializationFound;
+					hasSpecializations |= specializationFound;
 					++x;
 
 				} // End of loop through bases
 
-				if (hasNoSpecializations) {
+				if (hasSpecializations) {
 
 					command.Action = specializedAction;
 					command.EntityTypeString = entityType;
@@ -147,7 +145,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 				ISpcfIterator<SpcfAbstractEntityType> rootFirst = ((ISpcfUnmodifiableDataList<SpcfAbstractEntityType>)lineage).Iterator;
 
 				bool specializedLeaf = false;
-				bool hasNoSpecializations = false;
+				bool hasSpecializations = false;
 				string specializedAction = "update";
 
 				// Same depth rule as Create: only a match at x == 2 replaces basic update.
@@ -168,12 +166,12 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 							specializedLeaf = true;
 						}
 					}
-					hasNoSpecializations |= specializationFound;
+					hasSpecializations |= specializationFound;
 					++x;
 
 				} // End of loop through bases
 
-				if (hasNoSpecializations) {
+				if (hasSpecializations) {
 
 					command.Action = specializedAction;
 					command.EntityTypeString = entityType;
@@ -222,7 +220,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 				ISpcfIterator<SpcfAbstractEntityType> rootFirst = ((ISpcfUnmodifiableDataList<SpcfAbstractEntityType>)lineage).Iterator;
 
 				bool specializedLeaf = false;
-				bool hasNoSpecializations = false;
+				bool hasSpecializations = false;
 				string specializedAction = "delete";
 
 				int x = 1;
@@ -242,14 +240,14 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 							specializedLeaf = true;
 						}
 					}
-					hasNoSpecializations |= specializationFound;
+					hasSpecializations |= specializationFound;
 					++x;
 
 				} // End of loop through bases
 
 				// Delete ignores the leaf flag after execution because there is no result to
 				// return.
-				if (hasNoSpecializations) {
+				if (hasSpecializations) {
 
 					command.Action = specializedAction;
 					command.EntityTypeString = entityType;

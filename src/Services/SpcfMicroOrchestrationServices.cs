@@ -141,10 +141,10 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			if (resourceBaseName != null) {
 
 				// Heisenbug fix for resource manager when base name has version and public key info
-				string clean_class_name = SpcfPortabilityResolver.TranslateTypeFullName(resourceBaseName);
+				string cleanClassName = SpcfPortabilityResolver.TranslateTypeFullName(resourceBaseName);
 
 				try {
-					SpcfResourceManager resources = SpcfResourceManager.CreateInstance(clean_class_name, resourceAssemblyName);
+					SpcfResourceManager resources = SpcfResourceManager.CreateInstance(cleanClassName, resourceAssemblyName);
 
 					// Fill in the Atom Level message strings with resources
 					string localized = resources.GetString(errorDetail.Category);

@@ -28,9 +28,9 @@ public class SpcfMoExecutionUnitFactory{
     this.LogTrace("Enter: createExecutionUnit");
     // The cast throws InvalidCastException if the command is any other
     // ISpcfMicroOrchestrationCommand implementation.
-    var MicroOrchCom=(SpcfMicroOrchestrationCommand)command;
+    var microOrchestrationCommand=(SpcfMicroOrchestrationCommand)command;
     this.LogTrace("Creating a SpcfDataContainer");
-    var dataMap=MicroOrchCom.DataItemMap;
+    var dataMap=microOrchestrationCommand.DataItemMap;
     var dataContainer=new SpcfDataContainer(dataMap);
     this.LogTrace("Creating an Execution Unit");
     var result=new SpcfMoEuManager(dataContainer);
@@ -85,7 +85,7 @@ public class SpcfMoExecutionUnitFactory{
       if(newInstance is ISpcfOrchestration){
         aMoDelegate.HandMicroOrchestration=true;
       }//if
-    }catch(Exception fnfe){
+    }catch(Exception e){
       // With skipping enabled, the finally block then writes null into whichever object slot the
       // flag selects, so CleanDelegateList drops this delegate.
       newInstance=null;
@@ -94,7 +94,7 @@ public class SpcfMoExecutionUnitFactory{
       this.LogDebug(exceptionMessage);
       if(!SpcfMicroOrchestrationProperties.Instance.SkipNonExistMicroOrchestration()){
         this.LogTrace("Micro-Orchestration failed to load exception forced: loadMicroOrchestration");
-        throw new SpcfMicroOrchestrationFailedException(exceptionMessage,fnfe);
+        throw new SpcfMicroOrchestrationFailedException(exceptionMessage,e);
       }//if
     }finally{
       if(aMoDelegate.IsHandMicroOrchestration()){
@@ -121,14 +121,14 @@ public class SpcfMoExecutionUnitFactory{
       return null;
     }//if
     int numValidItems=0;
-    int countMoValidDelegate=aDelegateList.Length;
+    int delegateCount=aDelegateList.Length;
     int count=0;
-    for(count=0;count<countMoValidDelegate;count++){
+    for(count=0;count<delegateCount;count++){
       if(aDelegateList[count].MicroOrchestrationObject!=null||aDelegateList[count].HandMicroOrchestrationObject!=null){
         numValidItems=numValidItems+1;
       }//if
     }//for
-    if(numValidItems==countMoValidDelegate){
+    if(numValidItems==delegateCount){
       this.LogTrace("Exit: cleanDelegateList");
       return aDelegateList;
     }//if
@@ -137,7 +137,7 @@ public class SpcfMoExecutionUnitFactory{
     SpcfMoDelegate[] cleanList=new SpcfMoDelegate[numValidItems];
     int count1=0;
     int index=0;
-    while(count1<countMoValidDelegate){
+    while(count1<delegateCount){
       if(aDelegateList[count1].MicroOrchestrationObject!=null||aDelegateList[count1].HandMicroOrchestrationObject!=null){
         cleanList[index]=aDelegateList[count1];
         index=index+1;

@@ -36,10 +36,10 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.Orchestration
 				if (mi.MemberType == MemberTypes.NestedType)
 				{
 					Type t = mi.ReflectedType;
-					String reference_name = t.FullName + "+" + mi.Name;
+					String referenceName = t.FullName + "+" + mi.Name;
 					// Nested types are looked up by their "Outer+Inner" full name in the declaring
 					// module; a lookup that finds nothing leaves a null slot in the array.
-					Type nested = mod.GetType(reference_name);
+					Type nested = mod.GetType(referenceName);
 					classes[size] = nested;
 					size++;
 				}
