@@ -512,7 +512,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
             ISpcfStatus status = token.ExecutionUnit.DataContainer.ISpcfStatus;
             // make copy of status (since only the reference has been returned in
             // the line above)
-            SpcfStatus returnStatus = (SpcfStatus)status.CopySpcfStatus();
+            SpcfStatus returnStatus = status.CopySpcfStatus();
 
             return returnStatus;
         }

@@ -119,7 +119,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
 
                 // true means the block is still nested, so the outer run continues; false means
                 // this was the outermost run, which commits.
-                if (stillNested == true )
+                if (stillNested)
                 {
                     mCommand.PropertyProcessing = "continue";
                 }

@@ -108,7 +108,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
             // same time.
             for (int x = 0; x < mIndividualExecutionPlans.Size; x++)
             {
-                SpcfExecutionPlan ep = (SpcfExecutionPlan)mIndividualExecutionPlans.GetItem(x);
+                SpcfExecutionPlan ep = mIndividualExecutionPlans.GetItem(x);
                 SpcfExecutionPlanEntry epe = null;
                 
                 //gets the phase of the first SpcfExecutionPlanEntry of the SpcfExecutionPlan
@@ -138,8 +138,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
             mergedExecutionPlan.Transactionable = false;
             for (int x = 0; x < mIndividualExecutionPlans.Size; x++)
             {
-                SpcfExecutionPlan ep = (SpcfExecutionPlan)mIndividualExecutionPlans.GetItem(x);
-                if (ep.IsTransactionable() == true)
+                SpcfExecutionPlan ep = mIndividualExecutionPlans.GetItem(x);
+                if (ep.IsTransactionable())
                 {
                     mergedExecutionPlan.Transactionable = true;
                     break;

@@ -110,9 +110,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			argTypes = new Type[] { typeof(SpcfDataContainer) };
 			argValues = new object[] { this.mDataContainer };
 
-			locals = (T)(object)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
+			locals = (T)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
 
-			CacheImplClassInstance(localsInterface.FullName, (object)locals);
+			CacheImplClassInstance(localsInterface.FullName, locals);
 
 			return locals;
 		}
@@ -214,9 +214,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			argTypes = new Type[] { typeof(SpcfDataContainer) };
 			argValues = new object[] { this.mDataContainer };
 			
-			facadeImpl = (T)(object)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
+			facadeImpl = (T)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
 
-			CacheImplClassInstance(facadeInterface.FullName, (object)facadeImpl);
+			CacheImplClassInstance(facadeInterface.FullName, facadeImpl);
 			
 			return facadeImpl;
 		}

@@ -98,16 +98,16 @@ public class SpcfStatus:ISpcfStatus{
     get{
       Object objTimeStarted=this.mStatusArray.GetItem("TimeStarted");
       Object objTimeEnded=this.mStatusArray.GetItem("TimeEnded");
-      Int64 timeStarted=Convert.ToInt64((Int64)objTimeStarted);
-      Int64 timeEnded=Convert.ToInt64((Int64)objTimeEnded);
+      Int64 timeStarted=(Int64)objTimeStarted;
+      Int64 timeEnded=(Int64)objTimeEnded;
       if(timeStarted==0){
-        return (Int64)0;
+        return 0;
       }//if
       if(timeEnded==0){
         timeEnded=SpcfCalendar.Now.TimeInMilliseconds;
       }//if
       if(timeStarted>timeEnded){
-        return (Int64)0;
+        return 0;
       }//if
       return (timeEnded-timeStarted);
     }
@@ -119,7 +119,7 @@ public class SpcfStatus:ISpcfStatus{
   public virtual int CurrentAtom{
     get{
       Object item=this.mStatusArray.GetItem("CurrentAtom");
-      int current=Convert.ToInt32((int)item);
+      int current=(int)item;
       return current;
     }
   }//getCurrentAtom
@@ -133,21 +133,21 @@ public class SpcfStatus:ISpcfStatus{
   public virtual Int64 EndTime{
     get{
       Object item=this.mStatusArray.GetItem("TimeEnded");
-      Int64 current=Convert.ToInt64((Int64)item);
+      Int64 current=(Int64)item;
       return current;
     }
   }//getEndTime
   public virtual int NumberOfAtoms{
     get{
       Object item=this.mStatusArray.GetItem("TotalAtomCount");
-      int current=Convert.ToInt32((int)item);
+      int current=(int)item;
       return current;
     }
   }//getNumberOfAtoms
   public virtual Int64 StartTime{
     get{
       Object item=this.mStatusArray.GetItem("TimeStarted");
-      Int64 current=Convert.ToInt64((Int64)item);
+      Int64 current=(Int64)item;
       return current;
     }
   }//getStartTime

@@ -17,7 +17,7 @@ namespace Intuit.Spc.Foundations.SubsystemSpecific.Orchestration
 		/// </summary>
 		public static Type[] GetClasses(Type aClass)
 		{
-			Intuit.Spc.Foundations.Portability.SpcfParamValidator.CheckIsNotNull(aClass, "aClass");
+			SpcfParamValidator.CheckIsNotNull(aClass, "aClass");
 			Module mod = aClass.Module;
 			MemberInfo[] miArray = aClass.GetMembers(); 
 			int size = 0;
