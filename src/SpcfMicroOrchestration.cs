@@ -226,8 +226,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                 //use set to avoid duplication
                 SpcfList<String> set = cmd.SpecializationClosure;
 
-                ISpcfIterator<String> iter = null;
-                iter = set.Iterator;
+                ISpcfIterator<String> iter = set.Iterator;
                 SpcfMoDelegate[] partial = null;
                 int startBaseIndex = 0;
                 int closurePosition = 1;

@@ -122,7 +122,6 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
             {
                 ISpcfIterator<SpcfMoTrackingBlock> iterator = this.mMoDataStore.TrackingblockList.Iterator;
 
-                int index = 0;
                 while (iterator.MoveNext())
                 {
                     SpcfMoTrackingBlock aTrackingBlock = iterator.Current;
@@ -136,8 +135,6 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                             return aTrackingBlock;
                         }
                     }
-
-                    index++;
                 }
             }
 
@@ -161,7 +158,6 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
             {
                 ISpcfIterator<SpcfMoTrackingBlock> iterator = this.mMoDataStore.TrackingblockList.Iterator;
 
-                int index = 0;
                 while (iterator.MoveNext())
                 {
                     SpcfMoTrackingBlock aTrackingBlock = iterator.Current;
@@ -181,7 +177,6 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration
                             }
                         }
                     }
-                    index++;
                 }
             }
 

@@ -141,14 +141,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.ExecutionUnit
         /// </summary>
         public virtual void RunOrchestrationPart1()
         {
-            // The loop always ends after one pass because of the unconditional break, so the
-            // runtime call is made exactly once.
-            while(true)
-            {
-                //Start executing the runtime calls
-                mExecutionUnitRuntime.RunOrchestrationPart1();
-                break;
-            }
+            //Start executing the runtime calls
+            mExecutionUnitRuntime.RunOrchestrationPart1();
         }
 
         /// <summary>

@@ -73,8 +73,7 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			}
 
 			string localsSimpleName = interfaceSimpleName;
-			string implPackageName = null;
-			implPackageName = interfaceClazz.PackageName;
+			string implPackageName = interfaceClazz.PackageName;
 
 			// Convention: strip a leading "I" and add "Impl", so a.b.IFooLocals maps to
 			// a.b.FooLocalsImpl. Any name starting with "I" is stripped, e.g. "Item" becomes
@@ -105,10 +104,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 
 			Type implClassType = SpcfClass.GetType(implAssemblyQualifiedName);
 
-			Type[] argTypes;
-			object[] argValues;
-			argTypes = new Type[] { typeof(SpcfDataContainer) };
-			argValues = new object[] { this.mDataContainer };
+			Type[] argTypes = new Type[] { typeof(SpcfDataContainer) };
+			object[] argValues = new object[] { this.mDataContainer };
 
 			locals = (T)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
 
@@ -181,11 +178,9 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 				throw new SpcfMicroOrchestrationInitException(s); 
 			}
 			
-			string implSimpleName = null;
-			implSimpleName = targetFacadeClass.SimpleName;
+			string implSimpleName = targetFacadeClass.SimpleName;
 			
-			string implPackageName = null;
-			implPackageName = targetFacadeClass.PackageName;
+			string implPackageName = targetFacadeClass.PackageName;
 
 			
 			string implClassName = null;
@@ -209,10 +204,8 @@ namespace Intuit.Spc.Foundations.Subsystem.Orchestration.Services
 			
 			Type implClassType = SpcfClass.GetType(implAssemblyQualifiedName);
 			
-			Type[] argTypes;
-			object[] argValues;
-			argTypes = new Type[] { typeof(SpcfDataContainer) };
-			argValues = new object[] { this.mDataContainer };
+			Type[] argTypes = new Type[] { typeof(SpcfDataContainer) };
+			object[] argValues = new object[] { this.mDataContainer };
 			
 			facadeImpl = (T)SpcfClass.CreateInstanceFromType(implClassType, argValues, argTypes);
 

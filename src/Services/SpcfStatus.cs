@@ -66,12 +66,10 @@ public class SpcfStatus:ISpcfStatus{
   public virtual SpcfStatus CopySpcfStatus(){
     SpcfStatus newStatus=new SpcfStatus();
     var statusArrayEnumerator=this.mStatusArray.Iterator;
-    int index=0;
     while(statusArrayEnumerator.HasNext()){
       statusArrayEnumerator.Next();
       var mapEntry=statusArrayEnumerator.Current;
       newStatus.AddEntry(mapEntry.KeyItem,mapEntry.ValueItem);
-      index=index+1;
     }//while
     return newStatus;
   }//CopySpcfStatus
